@@ -1,0 +1,17 @@
+using Microsoft.Maui.Controls.Xaml;
+using System.CodeDom.Compiler;
+
+namespace CYTADOR.EQTR.Mobile.Resources.Styles
+{
+
+    /// <summary>
+    /// No InitializeComponent call here, so this dictionary starts without resources.
+    /// </summary>
+    public class Styles : Microsoft.Maui.Controls.ResourceDictionary
+    {
+
+        public Styles()
+        {
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace CYTADOR.EQTR.Mobile.Network.Api.Dto.Licensing;
+
+/// <summary>
+/// Licence details for a device. The nullable fields stay null when the service leaves them out.
+/// </summary>
+public class DeviceLicenseInfoResult
+{
+    public int Id { get; set; }
+    public bool IsTrial { get; set; }
+    public int? TrialDays { get; set; }
+    public bool IsActivated { get; set; }
+    public bool IsActive { get; set; }
+    public string? CustomerName { get; set; }
+    public string? DeviceName { get; set; }
+    public string? RelatedUUID { get; set; }
+    public string? LicenseCode { get; set; }
+    public string? UserId { get; set; }
+    public string? UserEmail { get; set; }
+    public DateTime? ActivatedAtUtc { get; set; }
+    public DateTime? ValidToUtc { get; set; }
+    public DateTime? ValidFromUtc { get; set; }
+    /// <summary>
+    /// Given in days as a short, nullable.
+    /// </summary>
+    public short? OfflineWarningStartDays { get; set; }
+    public short? OfflineWarningEndDays { get; set; }
+}

@@ -1,0 +1,1 @@
+namespace CYTADOR.EQTR.Mobile.Network.Api.Dto.Licensing;

@@ -1,0 +1,4 @@
+namespace IndexingModule {
+    public class Resource : _Microsoft.Android.Resource.Designer.Resource {
+    }
+}
