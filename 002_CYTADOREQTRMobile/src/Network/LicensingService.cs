@@ -1,4 +1,3 @@
-using Java.Util;
 using System;
 using System.Threading.Tasks;
 using System.Net.NetworkInformation;

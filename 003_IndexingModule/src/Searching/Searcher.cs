@@ -4,6 +4,7 @@ using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
 using System.Collections;
+using Directory = System.IO.Directory;
 
 namespace IndexingModule.Searching
 {

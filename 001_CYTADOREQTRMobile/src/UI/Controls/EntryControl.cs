@@ -37,5 +37,31 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls
             get { return (int)GetValue(TextChangedDelayProperty); }
             set { SetValue(TextChangedDelayProperty, value); }
         }
+
+        private CancellationTokenSource? _textChangedCts;
+
+        public EntryControl()
+        {
+            // Runs TextChangedCommand with the new text once TextChangedDelay milliseconds pass
+            // with no further change; each change restarts the wait.
+            TextChanged += async (sender, e) =>
+            {
+                _textChangedCts?.Cancel();
+                var cts = _textChangedCts = new CancellationTokenSource();
+                try
+                {
+                    await Task.Delay(TextChangedDelay, cts.Token);
+                }
+                catch (TaskCanceledException)
+                {
+                    return;
+                }
+
+                if (TextChangedCommand?.CanExecute(e.NewTextValue) == true)
+                {
+                    TextChangedCommand.Execute(e.NewTextValue);
+                }
+            };
+        }
     }
 }

@@ -15,7 +15,13 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls
    
         public HybridWebView()
         {
-
+            PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == SourceProperty.PropertyName)
+                {
+                    OnSourceChanged(this, null, Source);
+                }
+            };
         }
 
         public async Task EvaluateJavaScriptAsync(EvaluateJavaScriptAsyncRequest request)

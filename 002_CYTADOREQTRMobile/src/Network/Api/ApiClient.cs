@@ -1,6 +1,5 @@
 using CYTADOR.EQTR.DependencyInjection;
 using CYTADOR.EQTR.Mobile.DataMapper;
-using CYTADOR.EQTR.Mobile.Exceptions;
 using CYTADOR.EQTR.Mobile.Network.Exceptions;
 using Newtonsoft.Json;
 using System.Net;
@@ -89,7 +88,7 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
             var client = new HttpClient
             {
                 Timeout = TimeSpan.FromMinutes(10),
-                BaseAddress = new Uri(BASE_URL),
+                BaseAddress = new Uri(Environment.GetEnvironmentVariable("EQTR_API_BASE_URL") ?? BASE_URL),
                 DefaultRequestHeaders =
                 {
                     { "clientinfo-platform", "EQTR_APPLICATION" },

@@ -1,4 +1,3 @@
-using CYTADOR.EQTR.Mobile.Exceptions;
 
 using Newtonsoft.Json;
 

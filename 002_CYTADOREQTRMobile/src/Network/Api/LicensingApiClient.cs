@@ -134,7 +134,7 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
             var httpClient = new HttpClient
             {
                 Timeout = TimeSpan.FromMinutes(10),
-                BaseAddress = new Uri(API_BASE_URL),
+                BaseAddress = new Uri(Environment.GetEnvironmentVariable("EQTR_LICENSING_API_BASE_URL") ?? API_BASE_URL),
                 DefaultRequestHeaders = { { "clientinfo-platform", "EQTR_APPLICATION" } }
             };
 
