@@ -31,10 +31,9 @@ public class StartAndDeviceTests
         Assert.Contains(typeof(IUiMessagingService), services);
         Assert.All(services, s => Assert.NotNull(app.Services.GetRequiredService(s)));
 
-        var window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(new MauiContext(app.Services)));
-        var page = (ContentPage)window.Page!;
-        Assert.Same(Application.Current!.Resources["BackgroundImageContentPageTemplate"], page.ControlTemplate);
-        Assert.Equal("portrait_image.png", ((FileImageSource)page.GetVisualTreeDescendants().OfType<Image>().Single().Source).File);
+        var page = TestApp.OpenWindow();
+        Assert.Same(((Application)TestApp.Get<IApplication>()).Resources["BackgroundImageContentPageTemplate"], page.ControlTemplate);
+        Assert.Equal("portrait_image.png", TestApp.BackgroundImage(page));
     }
 
     [Fact]

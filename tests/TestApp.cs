@@ -24,6 +24,13 @@ public static class TestApp
         return app;
     }
 
+    /// <summary>Has the App open a window, as the host does, and gives its page.</summary>
+    public static ContentPage OpenWindow() =>
+        (ContentPage)((Window)Get<IApplication>().CreateWindow(new ActivationState(new MauiContext(App.Services)))).Page!;
+
+    public static string? BackgroundImage(ContentPage page) =>
+        ((FileImageSource)page.GetVisualTreeDescendants().OfType<Image>().Single().Source).File;
+
     public static T Get<T>() where T : notnull => App.Services.GetRequiredService<T>();
 
     public static void Store<T>(string domain, string key, T value) => Get<IApplicationLocalStorage>().SetValue(domain, key, value);
