@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 using Android.App;
+using Android.Views.InputMethods;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Dispatching;
@@ -32,6 +33,7 @@ namespace AndroidStandIn
             SetService(typeof(Microsoft.Maui.Devices.DeviceInfo), "SetCurrent", DeviceInfo);
             SetService(typeof(Microsoft.Maui.Devices.DeviceDisplay), "SetCurrent", DeviceDisplay);
             SetService(typeof(Microsoft.Maui.ApplicationModel.Launcher), "SetDefault", Launcher);
+            Android.App.Application.Context.SystemServices[Android.Content.Context.InputMethodService] = new InputMethodManager();
             ActivityStateManager.Default.Init(new Activity());
         }
 

@@ -11,4 +11,6 @@ var app = mauiApp.Services.GetRequiredService<IApplication>();
 var window = (Window)app.CreateWindow(new ActivationState(new MauiContext(mauiApp.Services)));
 var page = (ContentPage)window.Page!;
 var image = page.GetVisualTreeDescendants().OfType<Image>().Single();
-Console.WriteLine($"{app.GetType().Name} opened a window: {page.GetType().Name} with BackgroundImageContentPageTemplate, background image {(image.Source as FileImageSource)?.File}.");
+const string templateKey = "BackgroundImageContentPageTemplate";
+var template = ((Application)app).Resources[templateKey] == page.ControlTemplate ? templateKey : "another template";
+Console.WriteLine($"{app.GetType().Name} opened a window: {page.GetType().Name} with {template}, background image {(image.Source as FileImageSource)?.File}.");
