@@ -61,7 +61,7 @@ public class StartAndDeviceTests
     [Fact]
     public void Eula_acceptance_is_false_until_set_and_read_back_by_a_new_settings_service()
     {
-        AndroidDevice.Preferences.Clear();
+        TestApp.ClearStorage();
         var settings = TestApp.Start().Services.GetRequiredService<IAppSettingsService>();
         Assert.False(settings.EndUserLicenseAgreement);
 
@@ -98,11 +98,11 @@ public class StartAndDeviceTests
     [Fact]
     public void HideKeyboard_hides_the_soft_keyboard_and_clears_the_focus()
     {
+        var keyboard = TestApp.Get<IKeyboardHelper>();
         var activity = new Activity();
-        var focused = new AndroidView { WindowToken = new Binder() };
+        var focused = new AndroidView { WindowToken = new WindowToken() };
         activity.Window.DecorView.FocusedChild = focused;
         ActivityStateManager.Default.Init(activity);
-        var keyboard = TestApp.Get<IKeyboardHelper>();
         var systemServices = Android.App.Application.Context.SystemServices;
 
         systemServices.Remove(Android.Content.Context.InputMethodService);
@@ -119,9 +119,9 @@ public class StartAndDeviceTests
     [Fact]
     public void Orientation_service_requests_portrait_or_landscape_on_the_current_activity_only()
     {
+        var orientation = TestApp.Get<IDeviceOrientationService>();
         var activity = new Activity();
         ActivityStateManager.Default.Init(activity);
-        var orientation = TestApp.Get<IDeviceOrientationService>();
 
         orientation.SetDeviceOrientation(DisplayOrientation.Landscape);
         Assert.Equal(ScreenOrientation.Landscape, activity.RequestedOrientation);
@@ -133,5 +133,9 @@ public class StartAndDeviceTests
         ActivityStateManager.Default.Init(null);
         orientation.SetDeviceOrientation(DisplayOrientation.Landscape);
         Assert.Equal(ScreenOrientation.Portrait, activity.RequestedOrientation);
+    }
+
+    private class WindowToken : IBinder
+    {
     }
 }

@@ -11,8 +11,8 @@ namespace CYTADOR.EQTR.Mobile.Tests;
 /// <summary>Both stand-in servers on loopback, with the app's clients pointed at them.</summary>
 public static class Servers
 {
-    public static readonly DataServer Data = DataServer.StartAsync("tester", "secret").GetAwaiter().GetResult();
-    public static readonly LicensingServer Licensing = LicensingServer.StartAsync("tester", "secret").GetAwaiter().GetResult();
+    public static readonly DataServer Data = Task.Run(() => DataServer.StartAsync("tester", "secret")).GetAwaiter().GetResult();
+    public static readonly LicensingServer Licensing = Task.Run(() => LicensingServer.StartAsync("tester", "secret")).GetAwaiter().GetResult();
 
     static Servers()
     {
@@ -22,7 +22,7 @@ public static class Servers
 
     public static void SignIn(string domain, string password = "secret")
     {
-        AndroidDevice.Preferences.Clear();
+        TestApp.ClearStorage();
         TestApp.Store(domain, "Username", Data.Username);
         TestApp.Store(domain, "Password", password);
     }
@@ -68,7 +68,7 @@ public class SynchronizationTests
     [Fact]
     public async Task Missing_credentials_give_a_ConfigurationException()
     {
-        AndroidDevice.Preferences.Clear();
+        TestApp.ClearStorage();
         TestApp.Store(Domain, "Username", "tester");
 
         await Assert.ThrowsAsync<ConfigurationException>(() => TestApp.Get<ISynchronizationService>().GetServerDataVersion());

@@ -11,11 +11,23 @@ namespace CYTADOR.EQTR.Mobile.Tests;
 /// <summary>Starts the app as the Android host does: the device first, then MauiProgram and the App.</summary>
 public static class TestApp
 {
-    public static readonly string DataFolder = NewFolder();
-
-    static TestApp() => AndroidDevice.Install(DataFolder);
+    public static readonly string DataFolder = InstallDevice();
 
     public static MauiApp App { get; } = Start();
+
+    private static string InstallDevice()
+    {
+        var folder = NewFolder();
+        AndroidDevice.Install(folder);
+        return folder;
+    }
+
+    /// <summary>Empties the app's local storage on the started device.</summary>
+    public static void ClearStorage()
+    {
+        _ = App;
+        AndroidDevice.Preferences.Clear();
+    }
 
     public static MauiApp Start()
     {

@@ -17,8 +17,10 @@ namespace CYTADOR.EQTR.Mobile.Tests;
 
 public class UiPartsTests
 {
+    public UiPartsTests() => TestApp.Get<IApplication>();
+
     private static object? Convert(string key, object? value) =>
-        ((IValueConverter)((Application)TestApp.Get<IApplication>()).Resources[key]).Convert(value, typeof(object), null, CultureInfo.InvariantCulture);
+        ((IValueConverter)Application.Current!.Resources[key]).Convert(value, typeof(object), null, CultureInfo.InvariantCulture);
 
     [Fact]
     public void Fault_messages_render_as_styled_spans_with_line_breaks()
@@ -125,14 +127,14 @@ public class UiPartsTests
     public async Task EntryControl_runs_its_command_once_the_text_stops_changing()
     {
         var texts = new List<string>();
-        var entry = new EntryControl { TextChangedDelay = 100, TextChangedCommand = new Command<string>(texts.Add, t => t != "stop") };
+        var entry = new EntryControl { TextChangedDelay = 250, TextChangedCommand = new Command<string>(texts.Add, t => t != "stop") };
 
         entry.Text = "f";
         entry.Text = "fu";
         entry.Text = "fuel";
-        await Task.Delay(400);
+        await Task.Delay(750);
         entry.Text = "stop";
-        await Task.Delay(400);
+        await Task.Delay(750);
 
         Assert.Equal(new[] { "fuel" }, texts);
     }

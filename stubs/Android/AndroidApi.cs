@@ -9,10 +9,6 @@ namespace Android.OS
     public interface IBinder
     {
     }
-
-    public class Binder : IBinder
-    {
-    }
 }
 
 namespace Android.Content
@@ -115,8 +111,6 @@ namespace Android.Views.InputMethods
     public enum HideSoftInputFlags
     {
         None = 0,
-        ImplicitOnly = 1,
-        NotAlways = 2,
     }
 
     public class InputMethodManager
