@@ -65,6 +65,7 @@ public class IndexingModuleTests
 
         Assert.Equal(new[] { "A1", "C3" }, result.FoundDocuments.Select(d => d["Code"]!).Order());
         Assert.Equal(0, new Searcher().Search(folder, new[] { ("Unknown", "brake") }).TotalCount);
+        Assert.Equal(0, new Searcher().Search(folder, new[] { ("Title", "f.el") }).TotalCount);
     }
 
     [Fact]
@@ -79,11 +80,12 @@ public class IndexingModuleTests
     }
 
     [Fact]
-    public void Searcher_gives_an_empty_result_for_a_missing_folder()
+    public void Searcher_gives_an_empty_result_for_a_missing_folder_or_an_empty_index()
     {
-        var missing = TestApp.NewFolder();
-
-        Assert.Empty(new Searcher().GetAllDocs(missing).FoundDocuments);
-        Assert.Equal(0, new Searcher().Search(missing, new[] { ("Title", "fuel") }).TotalCount);
+        foreach (var folder in new[] { TestApp.NewFolder(), WriteIndex() })
+        {
+            Assert.Empty(new Searcher().GetAllDocs(folder).FoundDocuments);
+            Assert.Equal(0, new Searcher().Search(folder, new[] { ("Title", "fuel") }).TotalCount);
+        }
     }
 }

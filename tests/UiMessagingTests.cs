@@ -21,10 +21,11 @@ public class UiMessagingTests
     private static Button Button(Page page, string name) => page.FindByName<Button>(name);
 
     [Fact]
-    public async Task An_ok_dialog_shows_its_texts_and_Apply_answers_true_and_clears_the_stack()
+    public async Task An_ok_dialog_shows_its_texts_and_Apply_answers_true_and_closes_only_itself()
     {
+        await _messaging.ShowLoadingBanner(new BannerOptions { Title = "Loading..." });
         var answer = _messaging.ShowDialog("Error", "Can't load data");
-        var page = Shown<DialogPage>();
+        var page = Assert.IsType<DialogPage>(MopupService.Instance.PopupStack.Last());
 
         Assert.Equal("Error", Text(page, "TitleLabel"));
         Assert.Equal("Can't load data", Text(page, "MessageLabel"));
@@ -33,7 +34,7 @@ public class UiMessagingTests
         Button(page, "ApplyButton").Command.Execute(null);
 
         Assert.True(await answer);
-        Assert.Empty(MopupService.Instance.PopupStack);
+        Shown<LoadingBannerPage>();
     }
 
     [Fact]
@@ -95,16 +96,18 @@ public class UiMessagingTests
     }
 
     [Fact]
-    public async Task A_loading_banner_stays_until_disposed_and_cannot_be_shown_again()
+    public async Task A_loading_banner_stays_until_disposed_closing_only_itself_and_cannot_be_shown_again()
     {
         var banner = await _messaging.ShowLoadingBanner(new SearchPageBannerOptions { Title = "Loading...", Message = "Searching" });
         var page = Shown<LoadingBannerPage>();
 
         Assert.Equal("Searching", Text(page, "MessageLabel"));
         Assert.Equal(new Thickness(0, 90, 0, 0), ((View)page.Content).Margin);
+        _ = _messaging.ShowDialog("Error", "Can't load data");
+        await banner.DisposeAsync();
         await banner.DisposeAsync();
 
-        Assert.Empty(MopupService.Instance.PopupStack);
+        Shown<DialogPage>();
         await Assert.ThrowsAsync<ObjectDisposedException>(banner.Show);
     }
 

@@ -37,6 +37,16 @@ public class UiPartsTests
         Assert.Equal(TextDecorations.Underline, spans[1].TextDecorations);
         Assert.Equal(Color.FromArgb("#777"), spans[2].TextColor);
         Assert.Equal(30, spans[2].FontSize);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(18, ((FormattedString)Convert("FaultCodeMessageToFormattedStringConverter", "<span style='font-size: 1.2em;'>A</span>")!).Spans[1].FontSize, 3);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+        Assert.Null(Convert("FaultCodeMessageToFormattedStringConverter", "<div><span>FUEL<br></span></div>"));
     }
 
     [Fact]
@@ -44,6 +54,7 @@ public class UiPartsTests
     {
         Assert.Equal(Color.FromArgb("#FFCC00"), Convert("FaultCodeMessageToBackGroundHexConverter", "<div style='background-color: #FFCC00;'><span>A</span></div>"));
         Assert.Equal(Color.FromArgb("#333"), Convert("FaultCodeMessageToBackGroundHexConverter", "<span style='background-color: #FFCC00;'>A</span>"));
+        Assert.Equal(Color.FromArgb("#333"), Convert("FaultCodeMessageToBackGroundHexConverter", "<div style='background-color: #FFCC00;'>A &amp B</div>"));
     }
 
     [Fact]
@@ -68,6 +79,9 @@ public class UiPartsTests
         var tap = (TapGestureRecognizer)spans[4].GestureRecognizers.Single();
         typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, new object?[] { new Label(), null });
         Assert.Contains(new Uri("https://example.com/help"), AndroidDevice.Launcher.OpenedUris);
+        Assert.Equal("see", ((FormattedString)Convert("MarkdownToFormattedStringConverter", "[see]")!).Spans.Single().Text);
+        var relative = ((FormattedString)Convert("MarkdownToFormattedStringConverter", "[help](help.html)")!).Spans.Single();
+        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(relative.GestureRecognizers.Single(), new object?[] { new Label(), null });
     }
 
     [Fact]

@@ -19,6 +19,8 @@ namespace Mopups.Interfaces
         Task PushAsync(PopupPage page, bool shouldAnimate = true);
 
         Task PopAllAsync();
+
+        Task RemovePageAsync(PopupPage page, bool animate = true);
     }
 }
 
@@ -44,6 +46,15 @@ namespace Mopups.Services
         public Task PopAllAsync()
         {
             lock (_stack) _stack.Clear();
+            return Task.CompletedTask;
+        }
+
+        public Task RemovePageAsync(PopupPage page, bool animate = true)
+        {
+            lock (_stack)
+            {
+                if (!_stack.Remove(page)) throw new InvalidOperationException("The page is not on the popup stack.");
+            }
             return Task.CompletedTask;
         }
     }

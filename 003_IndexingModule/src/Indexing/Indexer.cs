@@ -32,8 +32,17 @@ namespace IndexingModule.Indexing
             _analyzer = Constants.CaseInsensitiveWhitespaceAnalyzer;
             _directory = FSDirectory.Open(indexesDirPath);
             // The writer takes the index write lock until Dispose, so only one Indexer can work on
-            // a directory at a time.
-            _indexWriter = new IndexWriter(_directory, new IndexWriterConfig(Constants.LuceneVersion, _analyzer));
+            // a directory at a time. If it cannot open, the directory and analyzer are released.
+            try
+            {
+                _indexWriter = new IndexWriter(_directory, new IndexWriterConfig(Constants.LuceneVersion, _analyzer));
+            }
+            catch
+            {
+                _directory.Dispose();
+                _analyzer.Dispose();
+                throw;
+            }
         }
 
         private void IndexSingleValue(string fieldName, object value, Document doc)

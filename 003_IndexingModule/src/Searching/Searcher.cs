@@ -4,6 +4,7 @@ using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
 using System.Collections;
+using System.Text.RegularExpressions;
 using Directory = System.IO.Directory;
 
 namespace IndexingModule.Searching
@@ -23,9 +24,9 @@ namespace IndexingModule.Searching
             var searcher = new IndexSearcher(reader);
 
             var query = new MatchAllDocsQuery();
-            // Asking for MaxDoc hits guarantees every document is returned; with zero documents
-            // Lucene may reject a count of zero.
-            var result = searcher.Search(query, null, reader.MaxDoc);
+            // Asking for MaxDoc hits guarantees every document is returned; Lucene rejects a count
+            // of zero, so an empty index asks for one.
+            var result = searcher.Search(query, null, Math.Max(1, reader.MaxDoc));
             return BuildSearchResult(result, searcher, null, null);
 
         }
@@ -61,16 +62,17 @@ namespace IndexingModule.Searching
             }
 
 
-            var result = searcher.Search(query, null, reader.MaxDoc);
+            var result = searcher.Search(query, null, Math.Max(1, reader.MaxDoc));
             return BuildSearchResult(result, searcher, skip, take);
 
         }
 
         private Query GetRegExQuery(string fieldName, string text)
         {
-            // Lowercased to match terms produced by the lowercasing analyzer. The pattern is
+            // Lowercased to match terms produced by the lowercasing analyzer. Every character but
+            // letters and digits is escaped, so the text matches literally, and the pattern is
             // wrapped in ".*" on both sides so it matches any term containing the text.
-            var term = new Term(fieldName, ".*" + QueryParser.Escape(text.ToLower()) + ".*");
+            var term = new Term(fieldName, ".*" + Regex.Replace(text.ToLower(), @"[^\p{L}\p{N}]", @"\$0") + ".*");
             var q = new RegexpQuery(term);
             return q;
         }
@@ -120,9 +122,11 @@ namespace IndexingModule.Searching
         {
             var readers = new List<IndexReader>();
 
+            var directories = new List<FSDirectory>();
             foreach (var pathToIndexedDir in pathToIndexedDirs)
             {
                 FSDirectory directory = FSDirectory.Open(pathToIndexedDir);
+                directories.Add(directory);
                 readers.Add(DirectoryReader.Open(directory));
             }
 
@@ -138,6 +142,9 @@ namespace IndexingModule.Searching
                 }
             }
 
+            // The directories are closed once the readers on them are.
+            multiReader.Dispose();
+            directories.ForEach(directory => directory.Dispose());
             return result;
         }
 

@@ -16,13 +16,21 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
             {
                 // 'FaultCodeMessage'den gelen metni temizle
                 htmlSnippet = Regex.Replace(htmlSnippet, @"^;'>\b", "");
-                // The XML parser knows no HTML named entities, so these are stripped first; any
-                // other entity left in would make parsing throw.
+                // The XML parser knows no HTML named entities, so these are stripped first; with
+                // any other entity, or malformed markup, the fallback colour stays.
                 htmlSnippet = htmlSnippet.Replace("&nbsp;", "");
                 htmlSnippet = htmlSnippet.Replace("&ndash;", "");
 
                 // XML olarak parse et
-                XDocument doc = XDocument.Parse("<root>" + htmlSnippet + "</root>");
+                XDocument doc;
+                try
+                {
+                    doc = XDocument.Parse("<root>" + htmlSnippet + "</root>");
+                }
+                catch (System.Xml.XmlException)
+                {
+                    return Microsoft.Maui.Graphics.Color.FromArgb(bgColor);
+                }
                 // Only the first top-level div is read; nested or later divs are ignored.
                 var divElement = doc.Root.Element("div");
                 var styleAttribute = divElement?.Attribute("style")?.Value;

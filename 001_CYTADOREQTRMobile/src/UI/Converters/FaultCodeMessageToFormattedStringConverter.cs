@@ -31,8 +31,16 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
                 var formattedString = new FormattedString();
                 // The message is wrapped in one root element so several top-level spans parse as
                 // one document. Malformed markup, or an entity other than the two replaced above,
-                // makes Parse throw.
-                var doc = XDocument.Parse($"<root>{message}</root>");
+                // cannot be parsed and gives no formatted text.
+                XDocument doc;
+                try
+                {
+                    doc = XDocument.Parse($"<root>{message}</root>");
+                }
+                catch (System.Xml.XmlException)
+                {
+                    return null;
+                }
                 // Only spans directly under the first div, or directly under the root when there
                 // is no div, are read. Text outside those spans is dropped.
                 var elements = doc.Root.Element("div")?.Elements("span") ?? doc.Root.Elements("span");
@@ -69,7 +77,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
                     // A missing font-size gives 15 with no unit, so no scaling below applies.
                     string fontSizeString = fontSizeMatch.Success ? fontSizeMatch.Groups["size"].Value : _DEFAULT_FONT_SIZE.ToString();
                     string fontUnit = fontSizeMatch.Groups["unit"].Value;
-                    double fontSize = double.TryParse(fontSizeString, out var fsp) ? fsp : _DEFAULT_FONT_SIZE;
+                    double fontSize = double.TryParse(fontSizeString, NumberStyles.Float, CultureInfo.InvariantCulture, out var fsp) ? fsp : _DEFAULT_FONT_SIZE;
 
                     if (fontUnit == "pt")
                     {
@@ -82,7 +90,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
                         var parentStyle = element.Parent?.Attribute("style")?.Value;
                         var parentFontSizeMatch = Regex.Match(parentStyle ?? "", @"font-size:\s*(?<size>[0-9.]+)\s*(?<unit>px|pt|em|rem|%)*");
                         string parentFontSizeString = parentFontSizeMatch.Success ? parentFontSizeMatch.Groups["size"].Value : _DEFAULT_FONT_SIZE.ToString();
-                        double parentFontSize = double.TryParse(parentFontSizeString, out var pfs) ? pfs : _DEFAULT_FONT_SIZE;
+                        double parentFontSize = double.TryParse(parentFontSizeString, NumberStyles.Float, CultureInfo.InvariantCulture, out var pfs) ? pfs : _DEFAULT_FONT_SIZE;
 
                         // The parent's unit is ignored and only its number is used, e.g. 1.2em
                         // with parent 20px gives 24, and with no parent size gives 18.
@@ -95,8 +103,12 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
                     }
 
                     var textDecoration = Regex.Match(style ?? "", @"text-decoration:\s*(?<deco>underline|overline|line-through)");
-                    // Any of the three matched decorations renders as underline.
+                    // Line-through renders struck through; underline and overline render as underline.
                     var decoration = textDecoration.Success ? TextDecorations.Underline : TextDecorations.None;
+                    if (textDecoration.Groups["deco"].Value == "line-through")
+                    {
+                        decoration = TextDecorations.Strikethrough;
+                    }
 
                     var span = new Span
                     {

@@ -74,8 +74,8 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
                     stack.Pop();
                     i++; // Pula o caractere '('
                     // This assumes "(" directly follows "]". The URL runs to the next ")" or to
-                    // the end of the input.
-                    int start = ++i;
+                    // the end of the input, and is empty when "]" ends the input.
+                    int start = i = Math.Min(i + 1, markdown.Length);
                     while (i < markdown.Length && markdown[i] != ')') i++;
                     string url = markdown.Substring(start, i - start);
                     // Link text takes no bold or italic from the stack.
@@ -122,9 +122,11 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
             var tapGestureRecognizer = new TapGestureRecognizer();
             tapGestureRecognizer.Tapped += (sender, e) =>
             {
-                // A relative or malformed URL makes the Uri constructor throw on tap, not when the
-                // span is built.
-                Launcher.OpenAsync(new Uri(url));
+                // Only an absolute URL opens; a tap on a relative or malformed one does nothing.
+                if (Uri.TryCreate(url, UriKind.Absolute, out var uri))
+                {
+                    Launcher.OpenAsync(uri);
+                }
             };
             span.GestureRecognizers.Add(tapGestureRecognizer);
 

@@ -220,8 +220,8 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
                         request.Content = stringContent;
                     }
 
-                    // The response is not disposed here because its stream goes back to the
-                    // caller, who then owns and disposes it.
+                    // On success the response is not disposed here because its stream goes back to
+                    // the caller, who then owns and disposes it; an error response is disposed here.
                     var response = await _httpClient.SendAsync(request, cancellationToken).ConfigureAwait(false);
                     cancellationToken.ThrowIfCancellationRequested();
 
@@ -235,7 +235,10 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
                     }
                     else
                     {
-                        ThrowServerErrorException(await response.Content.ReadAsStringAsync());
+                        using (response)
+                        {
+                            ThrowServerErrorException(await response.Content.ReadAsStringAsync());
+                        }
                         return null;
                     }
                 }

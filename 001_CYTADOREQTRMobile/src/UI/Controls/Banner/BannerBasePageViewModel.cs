@@ -80,8 +80,11 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
             }
             if (_instance is not null) 
             {
-                // PopAllAsync removes every popup on the Mopups stack, not just this banner.
-                await _instance.PopAllAsync();
+                // Only this banner's pages leave the Mopups stack; other popups stay open.
+                foreach (var page in _instance.PopupStack.Where(p => p.BindingContext == this).ToList())
+                {
+                    await _instance.RemovePageAsync(page);
+                }
                 _instance = null;
             }
         }
@@ -124,10 +127,9 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
             try
             {
                 // The close runs before the flag is set, because _CloseBannerInner throws once the
-                // object is disposed.
+                // object is disposed; a second dispose does nothing.
                 await _semaphore.WaitAsync();
-                await _CloseBannerInner();
-                if(!_disposed) { _disposed = true; }
+                if(!_disposed) { await _CloseBannerInner(); _disposed = true; }
             }
             catch (Exception)
             {

@@ -51,13 +51,16 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
         /// </summary>
         TaskCompletionSource<bool> _tcs = new();
         /// <summary>
-        /// All popups are closed before the result is delivered. TrySetResult ignores a second tap
-        /// on either button.
+        /// The dialog's page is closed before the result is delivered; other popups stay open.
+        /// TrySetResult ignores a second tap on either button.
         /// </summary>
         public async void SetResult(bool result)
         {
            
-                await _instance.PopAllAsync();
+                foreach (var page in _instance.PopupStack.Where(p => p.BindingContext == this).ToList())
+                {
+                    await _instance.RemovePageAsync(page);
+                }
                 _tcs.TrySetResult(result);
            
         }
