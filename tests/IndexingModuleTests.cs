@@ -19,6 +19,7 @@ public class IndexingModuleTests
             indexer.IndexField("Code", code, doc);
             indexer.IndexField("Count", 7, doc);
             indexer.IndexField("Tags", "fuel, pump,,left", doc);
+            indexer.IndexField("Note", null!, doc);
             indexer.AddDocument(doc);
         }
 

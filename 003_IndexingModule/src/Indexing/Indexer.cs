@@ -81,7 +81,7 @@ namespace IndexingModule.Indexing
 
         public void IndexField(string fieldName, object value, Document doc)
         {
-            var stringValue = value.ToString();
+            var stringValue = value?.ToString() ?? string.Empty;
             if (MultivaluedFileds.ContainsKey(fieldName))
             {
                 foreach (string subValue in MultivaluedFileds[fieldName].ParseValues(stringValue))
