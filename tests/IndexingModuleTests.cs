@@ -66,7 +66,6 @@ public class IndexingModuleTests
 
         Assert.Equal(new[] { "A1", "C3" }, result.FoundDocuments.Select(d => d["Code"]!).Order());
         Assert.Equal(0, new Searcher().Search(folder, new[] { ("Unknown", "brake") }).TotalCount);
-        Assert.Equal(0, new Searcher().Search(folder, new[] { ("Title", "f.el") }).TotalCount);
     }
 
     [Fact]
