@@ -12,7 +12,10 @@ public class UiMessagingTests
 {
     private readonly IUiMessagingService _messaging = TestApp.Get<IUiMessagingService>();
 
-    public UiMessagingTests() => MopupService.Instance.PopAllAsync();
+    public UiMessagingTests()
+    {
+        foreach (var page in MopupService.Instance.PopupStack) MopupService.Instance.RemovePageAsync(page);
+    }
 
     private static T Shown<T>() => Assert.IsType<T>(Assert.Single(MopupService.Instance.PopupStack));
 

@@ -18,8 +18,6 @@ namespace Mopups.Interfaces
 
         Task PushAsync(PopupPage page, bool shouldAnimate = true);
 
-        Task PopAllAsync();
-
         Task RemovePageAsync(PopupPage page, bool animate = true);
     }
 }
@@ -40,12 +38,6 @@ namespace Mopups.Services
         public Task PushAsync(PopupPage page, bool shouldAnimate = true)
         {
             lock (_stack) _stack.Add(page);
-            return Task.CompletedTask;
-        }
-
-        public Task PopAllAsync()
-        {
-            lock (_stack) _stack.Clear();
             return Task.CompletedTask;
         }
 
