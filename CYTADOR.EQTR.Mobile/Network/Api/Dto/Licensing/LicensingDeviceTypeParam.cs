@@ -1,1 +1,0 @@
-namespace CYTADOR.EQTR.Mobile.Network.Api.Dto.Licensing;
