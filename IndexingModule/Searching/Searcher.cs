@@ -52,11 +52,9 @@ namespace IndexingModule.Searching
             {
                 if (fieldsInfo.ContainsKey(fieldPattern.fieldName) && fieldsInfo[fieldPattern.fieldName].IsIndexed)
                 {
-                    var f = GetRegExQuery(fieldPattern.fieldName, fieldPattern.value);
-
                     // SHOULD clauses make any one matching field enough. If no pattern survives,
                     // the query has no clauses and matches nothing.
-                    query.Add(f, Occur.SHOULD);
+                    query.Add(GetRegExQuery(fieldPattern.fieldName, fieldPattern.value), Occur.SHOULD);
                 }
 
             }
@@ -73,17 +71,13 @@ namespace IndexingModule.Searching
             // letters and digits is escaped, so the text matches literally, and the pattern is
             // wrapped in ".*" on both sides so it matches any term containing the text.
             var term = new Term(fieldName, ".*" + Regex.Replace(text.ToLower(), @"[^\p{L}\p{N}]", @"\$0") + ".*");
-            var q = new RegexpQuery(term);
-            return q;
+            return new RegexpQuery(term);
         }
 
         private Query GetDefaultQuery(string fieldName, string text)
         {
             var parser = new QueryParser(Constants.LuceneVersion, fieldName, _analyzer);
-            var s = QueryParser.Escape(text);
-            var q = parser.Parse(s);
-
-            return q;
+            return parser.Parse(QueryParser.Escape(text));
         }
 
 
@@ -93,25 +87,24 @@ namespace IndexingModule.Searching
         /// </summary>
         private IndexSearchResult BuildSearchResult(TopDocs result, IndexSearcher searcher, int? skip, int? take)
         {
-            var fr = new IndexSearchResult()
+            return new IndexSearchResult()
             {
                 TotalCount = result.ScoreDocs.Length,
                 FoundDocuments = result.ScoreDocs
                 .Skip(skip ?? 0)
                 .Take(take ?? result.ScoreDocs.Length)
-                .Select(it => new FoundDocument
+                .Select(scoreDoc => new FoundDocument
                 {
-                    Score = it.Score,
-                    Fields = searcher.Doc(it.Doc).Fields.Select(ee => new FoundDocumentField
+                    Score = scoreDoc.Score,
+                    Fields = searcher.Doc(scoreDoc.Doc).Fields.Select(field => new FoundDocumentField
                     {
-                        Name = ee.Name,                        
-                        IsIndexed = ee.IndexableFieldType.IsIndexed,
-                        IsTokenized = ee.IndexableFieldType.IsTokenized,
-                        Value = ee.GetStringValue()                        
+                        Name = field.Name,                        
+                        IsIndexed = field.IndexableFieldType.IsIndexed,
+                        IsTokenized = field.IndexableFieldType.IsTokenized,
+                        Value = field.GetStringValue()                        
                     }).ToList()
                 }).ToList()
             };
-            return fr;
         }
 
         /// <summary>
