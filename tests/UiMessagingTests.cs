@@ -92,7 +92,7 @@ public class UiMessagingTests
 
         await Task.Delay(100);
         Assert.False(shown.IsCompleted);
-        ((TimeOutBannerPageViewModel)page.BindingContext).CtsWaitTimout.Cancel();
+        ((TimeOutBannerPageViewModel)page.BindingContext).CtsWaitTimeout.Cancel();
         await shown;
 
         Assert.Empty(MopupService.Instance.PopupStack);

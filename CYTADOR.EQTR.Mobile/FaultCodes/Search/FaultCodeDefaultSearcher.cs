@@ -17,11 +17,11 @@ internal class FaultCodeDefaultSearcher : IFaultCodeSearcher, ITransientDependen
         _faultCodesDataAccessor = faultCodesDataAccessor;
     }
 
-    public List<FaultCode> Search(string sourcePath, string faltCode)
+    public List<FaultCode> Search(string sourcePath, string faultCode)
     {
         // The match is exact and case-sensitive. Every document is loaded and then filtered in
         // memory.
-        return _faultCodesDataAccessor.Get(sourcePath,e=>e.Code == faltCode).ToList();
+        return _faultCodesDataAccessor.Get(sourcePath,e=>e.Code == faultCode).ToList();
     }
     public List<FaultCode> Search(string sourcePath, Func<FaultCode,bool> expr)
     {

@@ -5,7 +5,7 @@ namespace CYTADOR.EQTR.Mobile.FaultCodes.Search;
 /// </summary>
 public interface IFaultCodeSearcher
 {
-    List<FaultCode> Search(string sourcePath, string faltCode);
+    List<FaultCode> Search(string sourcePath, string faultCode);
 
     List<FaultCode> LookupSearch(string sourcePath, ILookupQueryBuilder queryBuilder);
 

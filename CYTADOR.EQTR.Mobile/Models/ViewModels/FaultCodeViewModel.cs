@@ -8,12 +8,12 @@ namespace CYTADOR.EQTR.Mobile.Models.ViewModels;
 /// </summary>
 public class FaultCodeViewModel : BindableBase
 {
-    private string _aTA;
+    private string _ata;
 
     public string ATA
     {
-        get => _aTA;
-        set => SetProperty(ref _aTA, value);
+        get => _ata;
+        set => SetProperty(ref _ata, value);
     }
 
     private string _faultCode;

@@ -32,10 +32,10 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
         private ApiAuthModel? AuthModel { get; set; }
 
         #region API Methods
-        public async Task<Stream> GetFaultCodesDataAsync(GetFaultCodesDataRequestParams inptut, CancellationToken cancellationToken = default)
+        public async Task<Stream> GetFaultCodesDataAsync(GetFaultCodesDataRequestParams input, CancellationToken cancellationToken = default)
         {
             // The version is placed into the query string as given, with no escaping.
-            var response = await RequestStreamAsync(null, $"/api/QueueManagement/GetLatestData?version={inptut.Version}", HttpMethod.Get, cancellationToken)
+            var response = await RequestStreamAsync(null, $"/api/QueueManagement/GetLatestData?version={input.Version}", HttpMethod.Get, cancellationToken)
                 .ConfigureAwait(false);
 
             return response.Stream;
@@ -56,12 +56,12 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
             return response.Result;
         }
 
-        public async Task<ApiAuthModel> LoginAsync(LoginRequestParams inptut, CancellationToken cancellationToken = default)
+        public async Task<ApiAuthModel> LoginAsync(LoginRequestParams input, CancellationToken cancellationToken = default)
         {
             // A new login is sent only when no token exists or the current one has expired.
             if (!IsTokenAlive())
             {
-                var response = await RequestDataAsync<ApiResponse<LoginResult>>(inptut, "/Authorization/Login", HttpMethod.Post, cancellationToken)
+                var response = await RequestDataAsync<ApiResponse<LoginResult>>(input, "/Authorization/Login", HttpMethod.Post, cancellationToken)
                     .ConfigureAwait(false);
                 if (!response.Success)
                 {

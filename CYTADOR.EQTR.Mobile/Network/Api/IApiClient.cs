@@ -7,12 +7,12 @@ namespace CYTADOR.EQTR.Mobile.Network.Api;
 /// </summary>
 public interface IApiClient
 {
-    Task<ApiAuthModel> LoginAsync(LoginRequestParams inptut, CancellationToken cancellationToken = default);
+    Task<ApiAuthModel> LoginAsync(LoginRequestParams input, CancellationToken cancellationToken = default);
 
     /// <summary>
     /// Returns the data as a stream for the caller to read and dispose.
     /// </summary>
-    Task<Stream> GetFaultCodesDataAsync(GetFaultCodesDataRequestParams inptut, CancellationToken cancellationToken = default);
+    Task<Stream> GetFaultCodesDataAsync(GetFaultCodesDataRequestParams input, CancellationToken cancellationToken = default);
 
     Task<string> GetFaultCodesDataVersionAsync(CancellationToken cancellationToken = default);
 }

@@ -8,11 +8,11 @@ namespace CYTADOR.EQTR.Mobile.Network.Api;
 /// </summary>
 public interface ILicenseApiClient
 {
-    Task<LicensingApiAuthModel> LoginAsync(LicensingLoginRequestParams inptut, CancellationToken cancellationToken = default);
+    Task<LicensingApiAuthModel> LoginAsync(LicensingLoginRequestParams input, CancellationToken cancellationToken = default);
 
-    Task<LicenseDeviceResult> LicenseDevice(LicenseDeviceRequestParams inptut, CancellationToken cancellationToken = default);
+    Task<LicenseDeviceResult> LicenseDevice(LicenseDeviceRequestParams input, CancellationToken cancellationToken = default);
 
-    Task<ValidateLicenseResult> ValidateLicense(ValidateLicenseRequestParams inptut, CancellationToken cancellationToken = default);
+    Task<ValidateLicenseResult> ValidateLicense(ValidateLicenseRequestParams input, CancellationToken cancellationToken = default);
 
     /// <summary>
     /// Looks up licence details by the device uuid.

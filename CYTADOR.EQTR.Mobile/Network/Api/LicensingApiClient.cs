@@ -35,14 +35,14 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
 
         private LicensingApiAuthModel AuthModel { get; set; }
 
-        public async Task<LicensingApiAuthModel> LoginAsync(LicensingLoginRequestParams inptut,
+        public async Task<LicensingApiAuthModel> LoginAsync(LicensingLoginRequestParams input,
             CancellationToken cancellationToken = default)
         {
             // An existing token is reused until its lifetime runs out, so a second login inside
             // that window sends no request.
             if (!IsTokenAlive())
             {
-                var loginRsponse = await RequestDataAsync<LicensingApiResponse<LicenseLoginResult>>(inptut,
+                var loginResponse = await RequestDataAsync<LicensingApiResponse<LicenseLoginResult>>(input,
                         "TokenAuth/Authenticate",
                         HttpMethod.Post,
                         cancellationToken)
@@ -51,12 +51,12 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
 
                 // A response can come back with HTTP success but Success false. That case is
                 // turned into a ServerErrorException here and never returns a null result.
-                if (!loginRsponse.Success)
+                if (!loginResponse.Success)
                 {
-                    ThrowServerErrorException(loginRsponse.Error);
+                    ThrowServerErrorException(loginResponse.Error);
                 }
 
-                var authResult = _dataMapper.Map<LicensingApiAuthModel>(loginRsponse.Result);
+                var authResult = _dataMapper.Map<LicensingApiAuthModel>(loginResponse.Result);
 
                 AuthModel = authResult;
             }
@@ -69,10 +69,10 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
             return AuthModel;
         }
 
-        public async Task<LicenseDeviceResult> LicenseDevice(LicenseDeviceRequestParams inptut,
+        public async Task<LicenseDeviceResult> LicenseDevice(LicenseDeviceRequestParams input,
             CancellationToken cancellationToken = default)
         {
-            var result = await RequestDataAsync<LicensingApiResponse<LicenseDeviceResult>>(inptut,
+            var result = await RequestDataAsync<LicensingApiResponse<LicenseDeviceResult>>(input,
                     "services/app/Licensing/LicenseDevice",
                     HttpMethod.Post,
                     cancellationToken)
@@ -87,12 +87,12 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
             return result.Result;
         }
 
-        public async Task<ValidateLicenseResult> ValidateLicense(ValidateLicenseRequestParams inptut,
+        public async Task<ValidateLicenseResult> ValidateLicense(ValidateLicenseRequestParams input,
             CancellationToken cancellationToken = default)
         {
             // The UUID goes in the query string, URL-encoded, and the request has no body.
             var result = await RequestDataAsync<LicensingApiResponse<ValidateLicenseResult>>(null,
-                    $"services/app/Licensing/ValidateDeviceLicense?uuid={HttpUtility.UrlEncode(inptut.UUID)}",
+                    $"services/app/Licensing/ValidateDeviceLicense?uuid={HttpUtility.UrlEncode(input.UUID)}",
                     HttpMethod.Post,
                     cancellationToken)
                 .ConfigureAwait(

@@ -8,7 +8,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
 {
 
     /// <summary>
-    /// Banner that closes itself after TimeOut, or when CtsWaitTimout is cancelled.
+    /// Banner that closes itself after TimeOut, or when CtsWaitTimeout is cancelled.
     /// </summary>
     public class TimeOutBannerPageViewModel : BannerBasePageViewModel
     {
@@ -19,19 +19,19 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
         {
             _timeout = options.TimeOut;
             _tcs = new TaskCompletionSource();
-            CtsWaitTimout = new CancellationTokenSource();
+            CtsWaitTimeout = new CancellationTokenSource();
             // Cancelling the token completes _tcs. This is the only way a zero-timeout banner
             // closes.
-            CtsWaitTimout.Token.Register(_tcs.SetResult);
+            CtsWaitTimeout.Token.Register(_tcs.SetResult);
         }
 
-        public CancellationTokenSource CtsWaitTimout { get; }
+        public CancellationTokenSource CtsWaitTimeout { get; }
 
         protected override async Task ShowSpecificBanner()
         {
             await _instance.PushAsync(new TimeOutBannerPage(this), shouldAnimate: true);
 
-            // A zero TimeOut means no timer: the banner stays until CtsWaitTimout is cancelled.
+            // A zero TimeOut means no timer: the banner stays until CtsWaitTimeout is cancelled.
             if (_timeout == TimeSpan.Zero)
             {
                 await _tcs.Task;
@@ -41,7 +41,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
             {
                 try
                 {
-                    await Task.Delay(_timeout, cancellationToken: CtsWaitTimout.Token);
+                    await Task.Delay(_timeout, cancellationToken: CtsWaitTimeout.Token);
                 }
                 catch (TaskCanceledException)
                 {
