@@ -21,8 +21,7 @@ namespace CYTADOR.EQTR.Mobile.Utils
         public object ProvideValue(IServiceProvider serviceProvider)
         {
             // The lookup runs once, when the markup is loaded, and is not repeated afterwards.
-            var value = _localizer[Key];
-            return value;
+            return _localizer[Key];
         }
 
         // Explicit interface implementation

@@ -25,7 +25,7 @@ public class PerFieldLookupQueryBuilder : ILookupQueryBuilder
 
         // Splits on spaces and drops words of one character. For example, "a fuel leak" gives
         // {fuel, leak}. Empty or single-letter input gives no words at all.
-        var expWords = _searchExpr.Split(" ", StringSplitOptions.RemoveEmptyEntries).Where(w=>w.Length>1).Select(w => w);
+        var expWords = _searchExpr.Split(" ", StringSplitOptions.RemoveEmptyEntries).Where(w=>w.Length>1);
 
         // Three fields and two words give six pairs, grouped under each field.
         return _fields.SelectMany(field => expWords.Select(expWord => new {Field = field,ExpWord = expWord}))

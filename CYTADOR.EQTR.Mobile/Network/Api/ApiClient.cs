@@ -85,7 +85,7 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
         {
             // The ten-minute timeout leaves room for large archive downloads. The build date
             // header is sent with every request.
-            var client = new HttpClient
+            return new HttpClient
             {
                 Timeout = TimeSpan.FromMinutes(10),
                 BaseAddress = new Uri(Environment.GetEnvironmentVariable("EQTR_API_BASE_URL") ?? BASE_URL),
@@ -95,15 +95,13 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
                     { "clientinfo-buildDateUTC", Helpers.AppVersionHelper.ReleaseDate.ToUniversalTime().ToString() }
                 }
             };
-           
-            return client;
         }
 
         /// <summary>
         /// The message becomes the outer text; the error code is attached as an inner exception
         /// only when a message is present.
         /// </summary>
-        private static void ThrowServerErrorException(Api.ApiReponseError apiError)
+        private static void ThrowServerErrorException(ApiReponseError apiError)
         {
             Exception innerException = null;
             if (apiError?.Message != null)
@@ -161,8 +159,7 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
                 {
                     if (content != null)
                     {
-                        var stringContent = new StringContent(JsonConvert.SerializeObject(content), Encoding.UTF8, "application/json");
-                        request.Content = stringContent;
+                        request.Content = new StringContent(JsonConvert.SerializeObject(content), Encoding.UTF8, "application/json");
                     }
 
                     using (var response = await _httpClient.SendAsync(request, cancellationToken).ConfigureAwait(false))
@@ -216,8 +213,7 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
                 {
                     if (content != null)
                     {
-                        var stringContent = new StringContent(JsonConvert.SerializeObject(content), Encoding.UTF8, "application/json");
-                        request.Content = stringContent;
+                        request.Content = new StringContent(JsonConvert.SerializeObject(content), Encoding.UTF8, "application/json");
                     }
 
                     // On success the response is not disposed here because its stream goes back to

@@ -56,9 +56,7 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
                     ThrowServerErrorException(loginResponse.Error);
                 }
 
-                var authResult = _dataMapper.Map<LicensingApiAuthModel>(loginResponse.Result);
-
-                AuthModel = authResult;
+                AuthModel = _dataMapper.Map<LicensingApiAuthModel>(loginResponse.Result);
             }
 
             // The header is set on both paths, so later calls on this instance carry the token
@@ -138,8 +136,7 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
                 DefaultRequestHeaders = { { "clientinfo-platform", "EQTR_APPLICATION" } }
             };
 
-            // The literal 4 matches TENANT_ID.
-            httpClient.DefaultRequestHeaders.Add("Abp.TenantId", 4.ToString());
+            httpClient.DefaultRequestHeaders.Add("Abp.TenantId", TENANT_ID.ToString());
             httpClient.DefaultRequestHeaders.Add("clientinfo-buildDateUTC", AppVersionHelper.ReleaseDate.ToUniversalTime().ToString());
 
             return httpClient;
@@ -213,14 +210,12 @@ namespace CYTADOR.EQTR.Mobile.Network.Api
         {
             try
             {
-                using (var request = new HttpRequestMessage(type, $"{urlRequest}"))
+                using (var request = new HttpRequestMessage(type, urlRequest))
                 {
                     if (content != null)
                     {
-                        var stringContent =
+                        request.Content =
                             new StringContent(JsonConvert.SerializeObject(content), Encoding.UTF8, "application/json");
-
-                        request.Content = stringContent;
                     }
 
                     using (var response = await _httpClient.SendAsync(request, cancellationToken))

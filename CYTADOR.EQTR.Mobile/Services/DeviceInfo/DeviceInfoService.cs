@@ -12,9 +12,7 @@ internal class DeviceInfoService : IDeviceInfoService, ISingletonDependency
     {
         // Android's ANDROID_ID is scoped per signing key and user, and can change after a factory
         // reset.
-        string id = Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, Settings.Secure.AndroidId);
-
-        return id;
+        return Settings.Secure.GetString(Android.App.Application.Context.ContentResolver, Settings.Secure.AndroidId);
     }
 
     /// <inheritdoc cref="IDeviceInfoService"/>

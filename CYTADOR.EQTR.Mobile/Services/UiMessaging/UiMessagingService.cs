@@ -39,8 +39,8 @@ public class UiMessagingService : IUiMessagingService, ISingletonDependency
     public async Task<bool> ShowDialog(string title, string message) => await ShowDialog(new OkDialogPageViewModel(title, message));
 
     /// <inheritdoc cref="IBanner"/>
-    private async Task ShowBanner(IBanner banner) => await TaskExtension.Retry(new Func<Task>(banner.Show), 3, default(TimeSpan));
+    private async Task ShowBanner(IBanner banner) => await TaskExtension.Retry(banner.Show, 3, TimeSpan.Zero);
 
     /// <inheritdoc cref="IDialog"/>
-    public async Task<bool> ShowDialog(IDialog dialog) => await TaskExtension.Retry<bool>(new Func<Task<bool>>(dialog.Show), 3, default(TimeSpan));
+    public async Task<bool> ShowDialog(IDialog dialog) => await TaskExtension.Retry<bool>(dialog.Show, 3, TimeSpan.Zero);
 }

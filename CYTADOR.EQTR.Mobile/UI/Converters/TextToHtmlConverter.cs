@@ -43,7 +43,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Converters
 
         private string LoadStyle()
         {
-            Assembly assembly = typeof(App).GetTypeInfo().Assembly;
+            Assembly assembly = typeof(App).Assembly;
             using (StreamReader reader = new StreamReader(assembly.GetManifestResourceStream(OBDS_STYLE)))
                 return reader.ReadToEnd();
         }

@@ -13,7 +13,7 @@ namespace CYTADOR.EQTR.Mobile.FaultCodes.DataAccessors.Lucene;
 /// </summary>
 internal class LuceneFaultCodesDataAccessor:IFaultCodesDataAccessor,ITransientDependency {
 
-    private readonly Mobile.DataMapper.IDataMapper _dataMapper;
+    private readonly IDataMapper _dataMapper;
 
     public LuceneFaultCodesDataAccessor(IDataMapper dataMapper) {
         _dataMapper = dataMapper;

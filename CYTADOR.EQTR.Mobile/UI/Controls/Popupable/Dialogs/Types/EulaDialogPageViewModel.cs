@@ -36,8 +36,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.Types
         {
             using var stream = await FileSystem.OpenAppPackageFileAsync("EULA.html");
             using var reader = new StreamReader(stream);
-            string eulaText = reader.ReadToEnd();
-            return eulaText;
+            return reader.ReadToEnd();
         }
         /// <summary>
         /// The texts are set before the page is created so that its bindings get the final values.

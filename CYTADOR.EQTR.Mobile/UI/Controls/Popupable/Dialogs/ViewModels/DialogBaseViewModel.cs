@@ -74,7 +74,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
 
             // The push runs on the page's dispatcher. Dispatch returns false when it cannot queue
             // the action.
-            if (!page.Dispatcher.Dispatch((Action)(async () =>
+            if (!page.Dispatcher.Dispatch(async () =>
             {
                 try
                 {
@@ -86,14 +86,12 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
                     // A failed push faults the task, so Show throws instead of waiting forever.
                     _tcs.TrySetException(innerEx);
                 }
-            })))
+            }))
             {
                 throw new Exception("Couldn`t dispatch action!");
             }
 
-            bool result = await _tcs.Task;
-
-            return result;
+            return await _tcs.Task;
         }
 
         public abstract ValueTask<PopupPage> BuildPage();
