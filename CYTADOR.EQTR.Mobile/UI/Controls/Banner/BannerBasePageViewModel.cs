@@ -20,10 +20,10 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
     {
         protected string _message;
         protected string _title;
-        protected Thickness _thickness;
+        protected Thickness _margin;
 
         private bool _disposed;
-        protected IPopupNavigation _instance;
+        protected IPopupNavigation _popupNavigation;
         private bool _useMarkdown;
         private bool _closeOnBannerClick;
 
@@ -65,8 +65,8 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
 
         public Thickness Margin
         {
-            get => _thickness;
-            set => SetProperty(ref _thickness, value);
+            get => _margin;
+            set => SetProperty(ref _margin, value);
         }
         /// <summary>
         /// Closes whatever is showing. Setting the handle to null makes a second close a no-op
@@ -78,19 +78,19 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
             {
                 throw new ObjectDisposedException(GetType().FullName);
             }
-            if (_instance is not null) 
+            if (_popupNavigation is not null) 
             {
                 // Only this banner's pages leave the Mopups stack; other popups stay open.
-                foreach (var page in _instance.PopupStack.Where(p => p.BindingContext == this).ToList())
+                foreach (var page in _popupNavigation.PopupStack.Where(p => p.BindingContext == this).ToList())
                 {
-                    await _instance.RemovePageAsync(page);
+                    await _popupNavigation.RemovePageAsync(page);
                 }
-                _instance = null;
+                _popupNavigation = null;
             }
         }
         private async Task _ShowBannerInner()
         {
-            _instance = MopupService.Instance;
+            _popupNavigation = MopupService.Instance;
             await ShowSpecificBanner();
         }
         /// <summary>

@@ -29,7 +29,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner
 
         protected override async Task ShowSpecificBanner()
         {
-            await _instance.PushAsync(new TimeOutBannerPage(this), shouldAnimate: true);
+            await _popupNavigation.PushAsync(new TimeOutBannerPage(this), shouldAnimate: true);
 
             // A zero TimeOut means no timer: the banner stays until CtsWaitTimeout is cancelled.
             if (_timeout == TimeSpan.Zero)

@@ -18,7 +18,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Banner.Types
         protected override async Task ShowSpecificBanner()
         {
             // Returns once the page is pushed, so the caller can work while the banner is shown.
-            await _instance.PushAsync(new LoadingBannerPage(this), true);
+            await _popupNavigation.PushAsync(new LoadingBannerPage(this), true);
         }
     }
 }

@@ -17,14 +17,14 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
     /// </summary>
     public abstract class DialogBaseViewModel : BindableBase, IDialog
     {
-        private IPopupNavigation _instance;
+        private IPopupNavigation _popupNavigation;
         private ICommand _applyCommand;
         private ICommand _cancelCommand;
         private string _title;
         private string _message;
         private string _applyButton;
         private string _cancelButton;
-        private Thickness _thickness;
+        private Thickness _margin;
         public DialogBaseViewModel()
         {
             ApplyCommand = new Command(Apply);
@@ -37,7 +37,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
         public string Message { get => _message; set => SetProperty(ref _message, value); }
         public string ApplyButton { get => _applyButton; set => SetProperty(ref _applyButton, value); }
         public string CancelButton { get => _cancelButton; set => SetProperty(ref _cancelButton, value); }
-        public Thickness Margin { get => _thickness; set => SetProperty(ref _thickness, value); }
+        public Thickness Margin { get => _margin; set => SetProperty(ref _margin, value); }
         private void Apply()
         {
             SetResult(true);
@@ -57,9 +57,9 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
         public async void SetResult(bool result)
         {
            
-                foreach (var page in _instance.PopupStack.Where(p => p.BindingContext == this).ToList())
+                foreach (var page in _popupNavigation.PopupStack.Where(p => p.BindingContext == this).ToList())
                 {
-                    await _instance.RemovePageAsync(page);
+                    await _popupNavigation.RemovePageAsync(page);
                 }
                 _tcs.TrySetResult(result);
            
@@ -69,7 +69,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
             // Set up before the page is built and pushed, because the buttons can call SetResult
             // as soon as the page is visible.
             _tcs = new();
-            _instance = MopupService.Instance;
+            _popupNavigation = MopupService.Instance;
             var page = await BuildPage();
 
             // The push runs on the page's dispatcher. Dispatch returns false when it cannot queue
@@ -78,7 +78,7 @@ namespace CYTADOR.EQTR.Mobile.UI.Controls.Popupable.Dialogs.ViewModels
             {
                 try
                 {
-                    await _instance.PushAsync(page);
+                    await _popupNavigation.PushAsync(page);
 
                 }
                 catch (Exception innerEx)
